@@ -112,7 +112,7 @@ public static class Program
 		Console.WriteLine ("level: " + Application.loadedLevelName);
 		foreach (GameObject g in Host.Active ()) {
 			string text = g.GetComponent<GUIText> ()?.text ?? g.GetComponent<TextMesh> ()?.text;
-			if (!string.IsNullOrEmpty (text))
+			if (!string.IsNullOrEmpty (text) && g.GetComponent<MeshRenderer> ()?.enabled != false)
 				Console.WriteLine ("  " + g.name + ": " + text.Replace ("\n", " "));
 		}
 		Console.WriteLine ("prefs: " + string.Join (", ", PlayerPrefs.values.OrderBy (v => v.Key).Select (v => v.Key + "=" + v.Value)));

@@ -10,7 +10,7 @@ using Xunit;
 public abstract class World : IDisposable
 {
 	readonly TextWriter console = Console.Out;
-	protected readonly StringWriter output = new StringWriter ();
+	readonly StringWriter output = new StringWriter ();
 
 	protected World ()
 	{
@@ -27,7 +27,54 @@ public abstract class World : IDisposable
 			Program.Execute (line);
 	}
 
-	protected static string Text (string name) { return GameObject.Find (name).GetComponent<GUIText> ().text; }
+	// Saved settings, as pairs of key and value.
+	protected static void Prefs (params object[] pairs)
+	{
+		for (int i = 0; i < pairs.Length; i += 2)
+			if (pairs [i + 1] is int n)
+				PlayerPrefs.SetInt ((string)pairs [i], n);
+			else
+				PlayerPrefs.SetString ((string)pairs [i], (string)pairs [i + 1]);
+	}
+
+	// Loads a level with the seed given for Random and taps its tutorial away.
+	protected static void Level (string level, int seed, params object[] pairs)
+	{
+		Prefs (pairs);
+		Application.LoadLevel (level);
+		UnityEngine.Random.InitState (seed);
+		Run ("wait 0.1", "tap GUITutorial");
+	}
+
+	protected static string Level () { return Application.loadedLevelName; }
+
+	protected static string Text (string name)
+	{
+		GameObject g = GameObject.Find (name);
+		return g.GetComponent<GUIText> ()?.text ?? g.GetComponent<TextMesh> ().text;
+	}
+
+	protected static string Sprite (string name) { return GameObject.Find (name).GetComponent<SpriteRenderer> ().sprite.name; }
+
+	protected static Controller Train { get { return GameObject.Find ("Metro").GetComponent<Controller> (); } }
+
+	protected static int Money { get { return GameObject.Find ("GUIMoney").GetComponent<MoneyScript> ().money; } }
+
+	// Drives to the station of that index and stops in it: full speed, then the brake held until 0.
+	protected static void StopAt (int station)
+	{
+		Drive (KeyCode.W, () => Train.transform.position.y < Scenes.firstStation + Scenes.stationGap * station - 44);
+		Drive (KeyCode.S, () => Train.v > 0);
+	}
+
+	protected static void Drive (KeyCode key, Func<bool> condition)
+	{
+		Host.SetKey (key, true);
+		while (condition ())
+			Host.Step ();
+		Host.SetKey (key, false);
+		Host.Step ();
+	}
 
 	// The output since the last call.
 	protected string Printed ()

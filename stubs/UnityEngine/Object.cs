@@ -58,7 +58,8 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component> ();
-		internal bool activeSelf = true, prefab, keep;
+		internal bool prefab, keep;
+		public bool activeSelf { get; internal set; } = true;
 		public string tag = "Untagged";
 		public Transform transform { get; }
 
