@@ -70,8 +70,10 @@ public abstract class World : IDisposable
 	protected static void Drive (KeyCode key, Func<bool> condition)
 	{
 		Host.SetKey (key, true);
-		while (condition ())
+		for (int frame = 0; condition (); frame++) {
+			Assert.True (frame < 6000, "still driving after 200 s");
 			Host.Step ();
+		}
 		Host.SetKey (key, false);
 		Host.Step ();
 	}
