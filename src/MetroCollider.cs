@@ -151,8 +151,9 @@ public class MetroCollider : MonoBehaviour
             }
 
             // Read later by the "station" branch to suppress decoy spawning at the end of the
-            // line.
+            // line and in a station with stairs.
             konecnaStanice = col.gameObject.GetComponent<SpawnInPassengers>().konecnaStanice;
+            schodyVeStanici = col.gameObject.GetComponent<SpawnInPassengers>().schodyVeStanici;
 
             if (col.gameObject.name == "esNamestiRepubliky")
             {

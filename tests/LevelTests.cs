@@ -162,4 +162,228 @@ public class LevelTests : World
 		Drive (KeyCode.W, () => !GameObject.Find ("GUI_stats_bck").GetComponent<GUIStats> ().statsShown);
 		Assert.Equal ("1x -30~", Text ("missed"));
 	}
+
+	// Seed 18 puts a jumper at the first station; jumpers come only after the first finished run.
+	[Fact]
+	public void ATappedJumperIsSavedAfterTheHintsTheFirstTime ()
+	{
+		Level ("Prague", 18, "nePrvniHra", 1);
+		Drive (KeyCode.W, () => Time.timeScale == 1);
+		Assert.Null (GameObject.Find ("GUI"));
+		Run ("tap Sebevrah_overlay");
+		Assert.Equal (1, Time.timeScale);
+		Drive (KeyCode.S, () => Train.v > 0);
+		PassengerS jumper = GameObject.Find ("jumper").GetComponent<PassengerS> ();
+		Run ("key W 0.2");
+		Drive (KeyCode.None, () => !jumper.jumped);
+		Drive (KeyCode.S, () => Train.v > 0);
+		Assert.Equal (0, Time.timeScale);
+		Run ("tap jumper");
+		Assert.Equal (1, Time.timeScale);
+		Assert.Null (GameObject.Find ("jumper"));
+		Assert.Equal (50, Money);
+		Assert.Equal ("Event:+50~", Subinfo);
+		Assert.Equal (1, PlayerPrefs.GetInt ("nePrvniSebevrah"));
+		Assert.NotNull (GameObject.Find ("passenger_out(Clone)"));
+		Assert.Contains ("PlayGames: increment ACHIEVEMENT_SUICIDE_THERAPIST_ID to 1", Printed ());
+		Run ("key W 3");
+		Assert.True (Train.v > 0);
+	}
+
+	[Fact]
+	public void AJumperTheTrainReachesDies ()
+	{
+		Level ("Prague", 18, "nePrvniHra", 1, "nePrvniSebevrah", 1);
+		Drive (KeyCode.W, () => GameObject.Find ("jumper") == null || !GameObject.Find ("jumper").GetComponent<PassengerS> ().dead);
+		Run ("wait 0.1");
+		Assert.Equal (1, Time.timeScale);
+		Assert.Equal ("jumper corpse", Sprite ("jumper"));
+		Assert.Equal (-100, Money);
+		Assert.Equal ("Deaths:-100~", Subinfo);
+		Assert.Contains ("Social: progress ACHIEVEMENT_FIRST_DEATH_ID 100", Printed ());
+	}
+
+	// Seed 27 plants a bomb as the train leaves the first station after a stop.
+	static void BombOnBoard ()
+	{
+		Level ("Prague", 27);
+		StopAt (0);
+		Run ("key D 0.1", "wait 3", "key D 0.1", "wait 1");
+		Drive (KeyCode.W, () => Time.timeScale == 1);
+		Assert.StartsWith ("Bomb in the train!", Text ("WarningText"));
+		Run ("tap GUIWarning");
+		Assert.Equal (1, Time.timeScale);
+	}
+
+	[Fact]
+	public void ABombExplodesUnder50AfterSixSeconds ()
+	{
+		BombOnBoard ();
+		int money = Money;
+		Run ("key S 1", "wait 9");
+		Assert.Equal (0, Time.timeScale);
+		Assert.StartsWith ("Oh no!", Text ("WarningText"));
+		Assert.Equal (money - 500, Money);
+		Assert.True (GameObject.FindGameObjectsWithTag ("Explosion").All (e => e.GetComponent<Animator> ().GetBool ("kaboom")));
+		Assert.Contains ("Social: progress ACHIEVEMENT_FIRST_DEATH_ID 100", Printed ());
+		Run ("tap GUIWarning", "wait 0.1");
+		Assert.Equal ("menu", Level ());
+		Assert.Equal (1, PlayerPrefs.GetInt ("RozehranaHra"));
+	}
+
+	[Fact]
+	public void ABombIsDefusedAtSpeed ()
+	{
+		BombOnBoard ();
+		int money = Money;
+		Run ("key W 20");
+		Assert.StartsWith ("Congratulations!", Text ("WarningText"));
+		Assert.Equal ("Event:+200~", Subinfo);
+		Assert.Equal (money + 200, Money + 30 * GameObject.Find ("GUIMoney").GetComponent<MoneyScript> ().nomissed);
+		Assert.Contains ("Social: progress ACHIEVEMENT_BOMB_SQUAD_ID 100", Printed ());
+	}
+
+	// Seed 2 sends a decoy to Andel, the station after the one with stairs, while the train stands in it.
+	[Fact]
+	public void ADecoyStopsBesideTheStationAndGoesAtTheNextApproach ()
+	{
+		Level ("Prague", 2);
+		StopAt (3);
+		Run ("wait 12");
+		Assert.Equal (StationY (3), GameObject.Find ("MetroFakePraha(Clone)").transform.position.y);
+		Assert.NotNull (GameObject.Find ("FakeMetro"));
+		Drive (KeyCode.W, () => Text ("GUIStation") != "Florenc");
+		Run ("wait 0.1");
+		Assert.Null (GameObject.Find ("FakeMetro"));
+	}
+
+	// Seed 1 sends a tunnel decoy past the train on leaving the first station in Paris.
+	[Fact]
+	public void InParisATunnelDecoyPassesAndIsGoneAfterSevenSeconds ()
+	{
+		Level ("Paris", 1, "currentCity", "Paris");
+		Drive (KeyCode.W, () => GameObject.Find ("FakeMetroTunnel") == null);
+		Transform decoy = GameObject.Find ("FakeMetroTunnel").transform;
+		float y = decoy.position.y;
+		Run ("wait 1");
+		Assert.Equal (y + 24, decoy.position.y, 0);
+		Assert.True (decoy.position.y > Train.transform.position.y);
+		Run ("wait 6");
+		Assert.Null (GameObject.Find ("FakeMetroTunnel"));
+	}
+
+	[Fact]
+	public void PauseStopsTimeAndTheMenuButtonsWork ()
+	{
+		Level ("Prague", 1);
+		Run ("key W 3", "key Escape 0.1");
+		Assert.Equal (0, Time.timeScale);
+		Assert.Null (GameObject.Find ("GUI"));
+		Assert.Null (GameObject.Find ("TouchControls"));
+		Assert.Contains ("Ads: banner shown", Printed ());
+		float y = Train.transform.position.y;
+		Run ("wait 1", "tap pausemenu_soundSwitch");
+		Assert.Equal (y, Train.transform.position.y);
+		Assert.Equal (0, GameObject.Find ("Metro").GetComponent<AudioSource> ().volume);
+		Assert.Equal (1, PlayerPrefs.GetInt ("soundIsOff"));
+		Run ("tap pausemenu_continue");
+		Assert.Equal (1, Time.timeScale);
+		Assert.NotNull (GameObject.Find ("GUI"));
+		Assert.Contains ("Ads: banner hidden", Printed ());
+		float pitch = GameObject.Find ("Hukot").GetComponent<AudioSource> ().pitch;
+		Run ("key W 3");
+		Assert.Equal (pitch, GameObject.Find ("Hukot").GetComponent<AudioSource> ().pitch);
+		Run ("tap GUI_pauseButton");
+		Assert.Equal (0, Time.timeScale);
+		Run ("tap pausemenu_mainMenu", "wait 0.1");
+		Assert.Equal ("menu", Level ());
+		Assert.Equal (1, Time.timeScale);
+		Assert.Contains ("Ads: interstitial shown", Printed ());
+	}
+
+	[Fact]
+	public void TheMapEndShowsTheStatsCardAndReportsTheScore ()
+	{
+		Level ("Prague", 2, "playedCity", "Prague");
+		Drive (KeyCode.W, () => !GameObject.Find ("GUI_stats_bck").GetComponent<GUIStats> ().statsShown);
+		Assert.Equal (new[] { "Prague", "0x 2~", "-0~", "5x -30~", "0~", "0x -100~", "-150~" }, new[] { "City", "people", "time", "missed", "events", "deaths", "total" }.Select (Text));
+		Assert.Equal (Color.red, GameObject.Find ("total").GetComponent<GUIText> ().color);
+		Assert.Equal (-150, PlayerPrefs.GetInt ("money"));
+		Assert.Contains ("Social: score LEADERBOARD_ID_PRAGUE " + Mathf.FloorToInt (-150 * 1000f / (Time.timeSinceLevelLoad - Host.frameTime)), Printed ());
+		Assert.Equal (new[] { 1, 1, 1 }, new[] { "reversedWay", "RozehranaHra", "nePrvniHra" }.Select (PlayerPrefs.GetInt));
+		Assert.Null (GameObject.Find ("TouchControls"));
+		Assert.Null (GameObject.Find ("GUI_header"));
+		Assert.True (GameObject.Find ("MainCamera").GetComponent<CameraStation> ().stopFollowing);
+		Run ("key Escape 0.1");
+		Assert.Equal (1, Time.timeScale);
+	}
+
+	[Theory]
+	[InlineData (1, 0, "cities")]
+	[InlineData (0, 0, "Fired")]
+	[InlineData (0, 1000, "PreGame")]
+	public void ContinueAfterTheStatsGoesByTheGameAndTheMoney (int notCampaign, int money, string level)
+	{
+		Level ("Prague", 2, "notCampaign", notCampaign, "money", money, "currentCity", "Prague", "RozehranaHra", 1);
+		Drive (KeyCode.W, () => !GameObject.Find ("GUI_stats_bck").GetComponent<GUIStats> ().statsShown);
+		Run ("tap Continue_stats", "wait 1.1");
+		Assert.Equal (level, Level ());
+		Assert.Contains ("Ads: banner shown", Printed ());
+		Assert.Equal (level == "Fired" ? 0 : 1, PlayerPrefs.GetInt ("RozehranaHra"));
+		if (level == "PreGame") {
+			Run ("tap Play_pregame", "wait 0.5");
+			Assert.Equal ("Prague_reversed", Level ());
+			Assert.Equal ("Florenc", GameObject.FindGameObjectsWithTag ("station").OrderBy (s => s.transform.position.y).First ().name);
+		}
+	}
+
+	[Fact]
+	public void TheFirstDeathIsReportedOnceAnd50StationsWithoutKillingOnce ()
+	{
+		Level ("Prague", 1);
+		GameObject counter = GameObject.Find ("AchievementCounter");
+		counter.SendMessage ("DalsiMrtvej", "vypadlej");
+		counter.SendMessage ("DalsiMrtvej", "bomba");
+		for (int i = 0; i < 50; i++)
+			counter.SendMessage ("DalsiStaniceBezZabiti");
+		counter.SendMessage ("DalsiMrtvej", "sebevrah");
+		for (int i = 0; i < 50; i++)
+			counter.SendMessage ("DalsiStaniceBezZabiti");
+		string printed = Printed ();
+		Assert.Single (printed.Split ('\n'), l => l.Contains ("ACHIEVEMENT_FIRST_DEATH_ID"));
+		Assert.Single (printed.Split ('\n'), l => l.Contains ("ACHIEVEMENT_CANT_KILL_ME_ID"));
+		Assert.Contains ("increment ACHIEVEMENT_MASS_MURDERER_ID to 3", printed);
+		counter.SendMessage ("DalsiStaniceBezZabiti");
+		Assert.Contains ("ACHIEVEMENT_CANT_KILL_ME_ID", Printed ());
+	}
+
+	[Fact]
+	public void ReversingBelowTheMapExploresAndMuchMoneyIsWellOff ()
+	{
+		Level ("Prague", 1, "money", 1000);
+		Assert.Contains ("Social: progress ACHIEVEMENT_BIG_SHOT_ID 100", Printed ());
+		Run ("key S 6");
+		Assert.Contains ("Social: progress ACHIEVEMENT_NATIONAL_ROUTE_EXPLORER_ID 100", Printed ());
+	}
+
+	// Seed 2 plants no bomb on these runs, so each line is driven to its end.
+	[Theory]
+	[InlineData ("Prague", "Prague", "NamestiRepubliky", 5, 2)]
+	[InlineData ("Paris_reversed", "Paris", "StLazare", 7, 2)]
+	[InlineData ("London", "London", "Heathrow", 9, 2)]
+	[InlineData ("New York_reversed", "New York", "Atlantic", 11, 2)]
+	[InlineData ("Moscow", "Moscow", "Belorusskaya", 11, 2)]
+	public void EveryLineRunsWithoutAScriptError (string level, string city, string first, int stations, int seed)
+	{
+		Level (level, seed, "currentCity", city);
+		GameObject[] line = GameObject.FindGameObjectsWithTag ("station").OrderBy (s => s.transform.position.y).ToArray ();
+		Assert.Equal (stations, line.Length);
+		Assert.Equal (first, line [0].name);
+		StopAt (0);
+		Run ("key D 0.1", "wait 6", "key D 0.1", "wait 1");
+		StopAt (1);
+		Run ("key D 0.1", "wait 6", "key D 0.1", "wait 1");
+		Drive (KeyCode.W, () => !GameObject.Find ("GUI_stats_bck").GetComponent<GUIStats> ().statsShown);
+		Assert.DoesNotContain ("Exception", Printed ());
+	}
 }
