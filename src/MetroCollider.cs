@@ -151,9 +151,8 @@ public class MetroCollider : MonoBehaviour
             }
 
             // Read later by the "station" branch to suppress decoy spawning at the end of the
-            // line and in a station with stairs.
+            // line.
             konecnaStanice = col.gameObject.GetComponent<SpawnInPassengers>().konecnaStanice;
-            schodyVeStanici = col.gameObject.GetComponent<SpawnInPassengers>().schodyVeStanici;
 
             if (col.gameObject.name == "esNamestiRepubliky")
             {
