@@ -368,14 +368,19 @@ public class LevelTests : World
 
 	// Seed 2 plants no bomb on these runs, so each line is driven to its end.
 	[Theory]
-	[InlineData ("Prague", "Prague", "NamestiRepubliky", 5, 2)]
-	[InlineData ("Paris_reversed", "Paris", "StLazare", 7, 2)]
-	[InlineData ("London", "London", "Heathrow", 9, 2)]
-	[InlineData ("New York_reversed", "New York", "Atlantic", 11, 2)]
-	[InlineData ("Moscow", "Moscow", "Belorusskaya", 11, 2)]
-	public void EveryLineRunsWithoutAScriptError (string level, string city, string first, int stations, int seed)
+	[InlineData ("Prague", "Prague", "NamestiRepubliky", 5)]
+	[InlineData ("Prague_reversed", "Prague", "Florenc", 5)]
+	[InlineData ("Paris", "Paris", "MontBien", 7)]
+	[InlineData ("Paris_reversed", "Paris", "StLazare", 7)]
+	[InlineData ("London", "London", "Heathrow", 9)]
+	[InlineData ("London_reversed", "London", "Bank", 9)]
+	[InlineData ("New York", "New York", "Flushing", 11)]
+	[InlineData ("New York_reversed", "New York", "Atlantic", 11)]
+	[InlineData ("Moscow", "Moscow", "Belorusskaya", 11)]
+	[InlineData ("Moscow_reversed", "Moscow", "Krasnopresnenskaya", 11)]
+	public void EveryLineRunsWithoutAScriptError (string level, string city, string first, int stations)
 	{
-		Level (level, seed, "currentCity", city);
+		Level (level, 2, "currentCity", city);
 		GameObject[] line = GameObject.FindGameObjectsWithTag ("station").OrderBy (s => s.transform.position.y).ToArray ();
 		Assert.Equal (stations, line.Length);
 		Assert.Equal (first, line [0].name);

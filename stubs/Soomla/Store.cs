@@ -25,20 +25,19 @@ namespace Soomla.Store
 
 	public class PurchasableVirtualItem
 	{
-		public readonly string ItemId;
 		public readonly PurchaseWithMarket PurchaseType;
 
-		public PurchasableVirtualItem (string itemId, PurchaseWithMarket purchaseType) { ItemId = itemId; PurchaseType = purchaseType; }
+		public PurchasableVirtualItem (PurchaseWithMarket purchaseType) { PurchaseType = purchaseType; }
 	}
 
 	public class VirtualGood : PurchasableVirtualItem
 	{
-		public VirtualGood (string itemId, PurchaseWithMarket purchaseType) : base (itemId, purchaseType) { }
+		public VirtualGood (PurchaseWithMarket purchaseType) : base (purchaseType) { }
 	}
 
 	public class LifetimeVG : VirtualGood
 	{
-		public LifetimeVG (string name, string description, string itemId, PurchaseWithMarket purchaseType) : base (itemId, purchaseType) { }
+		public LifetimeVG (string name, string description, string itemId, PurchaseWithMarket purchaseType) : base (purchaseType) { }
 	}
 
 	public class VirtualCurrency

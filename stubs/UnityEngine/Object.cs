@@ -121,15 +121,11 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public string tag { get { return gameObject.tag; } }
 
 		public T GetComponent<T> () { return gameObject.GetComponent<T> (); }
 
-		public Component GetComponent (string type) { return gameObject.GetComponent (type); }
-
 		public void SendMessage (string method, object value = null) { gameObject.SendMessage (method, value); }
-
-		public void BroadcastMessage (string method, object value = null) { gameObject.BroadcastMessage (method, value); }
 
 		internal Component Copy (GameObject owner)
 		{
@@ -203,8 +199,6 @@ namespace UnityEngine
 				position = world;
 			}
 		}
-
-		public int childCount { get { return children.Count; } }
 
 		public Transform GetChild (int index) { return children [index]; }
 

@@ -22,7 +22,7 @@ namespace UnityEngine
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
-	public enum KeyCode { None, A, D, S, W, Escape, Space, Return }
+	public enum KeyCode { None, D, S, W, Escape, Space }
 
 	public struct Touch
 	{
