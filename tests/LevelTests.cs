@@ -190,6 +190,24 @@ public class LevelTests : World
 		Assert.True (Train.v > 0);
 	}
 
+	// With the touch controls up, a tap reaches the jumper as well as the control under it.
+	[Fact]
+	public void AfterTheFirstSaveATapSavesAJumperWithoutHints ()
+	{
+		Level ("Prague", 18, "nePrvniHra", 1, "nePrvniSebevrah", 1);
+		Drive (KeyCode.W, () => GameObject.Find ("jumper") == null || GameObject.Find ("jumper").transform.position.y - Train.transform.position.y > 80);
+		Drive (KeyCode.S, () => Train.v > 0);
+		PassengerS jumper = GameObject.Find ("jumper").GetComponent<PassengerS> ();
+		Run ("key W 0.2");
+		Drive (KeyCode.None, () => !jumper.jumped);
+		Drive (KeyCode.S, () => Train.v > 0);
+		int money = Money;
+		Run ("tap jumper");
+		Assert.Equal (1, Time.timeScale);
+		Assert.Null (GameObject.Find ("jumper"));
+		Assert.Equal (money + 50, Money);
+	}
+
 	[Fact]
 	public void AJumperTheTrainReachesDies ()
 	{
