@@ -21,11 +21,11 @@ namespace GoogleMobileAds.Api
 
 	public class BannerView
 	{
-		public bool loaded, shown;
+		public bool shown;
 
 		public BannerView (string adUnitId, AdSize size, AdPosition position) { }
 
-		public void LoadAd (AdRequest request) { loaded = true; Debug.Log ("Ads: banner loaded"); }
+		public void LoadAd (AdRequest request) { Debug.Log ("Ads: banner loaded"); }
 
 		public void Show () { shown = true; Debug.Log ("Ads: banner shown"); }
 

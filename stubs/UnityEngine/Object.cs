@@ -71,8 +71,6 @@ namespace UnityEngine
 			Host.objects.Add (this);
 		}
 
-		public GameObject gameObject { get { return this; } }
-
 		internal GameObject root { get { return transform.parent == null ? this : transform.parent.gameObject.root; } }
 
 		internal bool inScene { get { return !destroyed && !root.prefab; } }
