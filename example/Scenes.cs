@@ -39,8 +39,9 @@ public static class Scenes
 			for (int i = 0; i < buttons.Length; i++)
 				Button (buttons [i], null, -0.75f + 0.5f * i, -1.9f);
 			O ("Overlay", null, 0, 0, typeof (GUITexture), typeof (OverlayScript));
-			O ("passenger_4_in", null, 0, 0, typeof (SpriteRenderer), typeof (Animator), typeof (PassengersInMenu));
-			O ("passenger_6_in", null, 0, 0, typeof (SpriteRenderer), typeof (Animator), typeof (PassengersInMenu));
+			// PassengersInMenu walks and mirrors a walker by its scale of 1.5.
+			foreach (string walker in new[] { "passenger_4_in", "passenger_6_in" })
+				O (walker, null, 0, 0, typeof (SpriteRenderer), typeof (Animator), typeof (PassengersInMenu)).transform.localScale = new Vector3 (1.5f, 1.5f, 1);
 		};
 		Host.Scenes ["More"] = () => {
 			MainCamera (null, 0, 0, 1 / (720f / 1280));
@@ -144,7 +145,8 @@ public static class Scenes
 		O ("GUI_StationName_Background", gui, 0, 0, typeof (GUITexture), typeof (GuiStation));
 		O ("GUIWarning", gui, 0, 0, typeof (GUITexture), typeof (GUIWarning));
 		GUITutorial tutorial = O ("GUITutorial", gui, 0, 0, typeof (GUITexture), typeof (GUITutorial)).GetComponent<GUITutorial> ();
-		GameObject stats = O ("GUI_stats_bck", gui, 0.5f, 0.5f, typeof (GUITexture), typeof (Animator), typeof (GUIStats));
+		// The stats card is a root of its own: Controller finds it on every Escape, also while GUI is off.
+		GameObject stats = O ("GUI_stats_bck", null, 0.5f, 0.5f, typeof (GUITexture), typeof (Animator), typeof (GUIStats));
 		O ("Continue_stats", gui, 0.5f, 0.5f, typeof (GUITexture), typeof (GUIStats));
 		foreach (string label in new[] { "City", "People:", "Time:", "Missed:", "Events:", "Deaths:", "Total:", "people", "time", "missed", "events", "deaths", "total" })
 			O (label, stats, 0, 0, typeof (GUIText), typeof (GUIStats));
@@ -174,7 +176,7 @@ public static class Scenes
 		Size (Button ("pausemenu_continue", pause, 0, 8), 10, 4);
 		Size (Button ("pausemenu_mainMenu", pause, 0, 0), 10, 4);
 		Size (Button ("pausemenu_soundSwitch", pause, 0, -8), 10, 4);
-		O ("GamePaused", null, 1000, 20, typeof (SpriteRenderer), typeof (GUIPauseMenu));
+		O ("GamePaused", pause, 0, 20, typeof (SpriteRenderer), typeof (GUIPauseMenu));
 		O ("Hukot", null, 0, 0, typeof (AudioSource), typeof (SFXScript));
 		O ("Tudum", null, 0, 0, typeof (AudioSource), typeof (SFXScript));
 		O ("AchievementCounter", null, 0, 0, typeof (AchievementsScript));
@@ -286,6 +288,9 @@ public static class Scenes
 		GameObject train = O (tag, decoy, 0, 0, typeof (SpriteRenderer), typeof (MetroFake));
 		train.tag = tag;
 		train.GetComponent<MetroFake> ().passengersOut = new[] { passengerOut };
+		// The tunnel decoy comes the other way down its track.
+		if (tag == "FakeMetroTunnel")
+			train.transform.localRotation = Quaternion.Euler (new Vector3 (0, 0, 180));
 		for (int i = 1; i <= 3; i++) {
 			O ("di" + i + "Fake", decoy, 2, 6 * i - 12);
 			O ("ii" + i + "Fake", decoy, 0, 6 * i - 12);

@@ -277,16 +277,18 @@ public class LevelTests : World
 
 	// Seed 1 sends a tunnel decoy past the train on leaving the first station in Paris.
 	[Fact]
-	public void InParisATunnelDecoyPassesAndIsGoneAfterSevenSeconds ()
+	public void InParisATunnelDecoyComesDownPastTheTrainAndIsGoneAfterSevenSeconds ()
 	{
 		Level ("Paris", 1, "currentCity", "Paris");
 		Drive (KeyCode.W, () => GameObject.Find ("FakeMetroTunnel") == null);
 		Transform decoy = GameObject.Find ("FakeMetroTunnel").transform;
 		float y = decoy.position.y;
+		Assert.True (y > Train.transform.position.y);
 		Run ("wait 1");
-		Assert.Equal (y + 24, decoy.position.y, 0);
-		Assert.True (decoy.position.y > Train.transform.position.y);
-		Run ("wait 6");
+		Assert.Equal (y - 24, decoy.position.y, 0);
+		Run ("wait 5");
+		Assert.True (decoy.position.y < Train.transform.position.y);
+		Run ("wait 1");
 		Assert.Null (GameObject.Find ("FakeMetroTunnel"));
 	}
 
@@ -297,6 +299,13 @@ public class LevelTests : World
 		Run ("key W 3", "key Escape 0.1");
 		Assert.Equal (0, Time.timeScale);
 		Assert.Null (GameObject.Find ("GUI"));
+		Transform label = GameObject.Find ("GamePaused").transform, camera = GameObject.Find ("MainCamera").transform;
+		Assert.Equal (camera.position.x, label.position.x);
+		Assert.InRange (label.position.y - camera.position.y, -40, 40);
+		Run ("key Escape 0.1");
+		Assert.Equal (1, Time.timeScale);
+		Assert.NotNull (GameObject.Find ("GUI"));
+		Run ("key Escape 0.1");
 		Assert.Null (GameObject.Find ("TouchControls"));
 		Assert.Contains ("Ads: banner shown", Printed ());
 		float y = Train.transform.position.y;

@@ -262,15 +262,18 @@ public class ScreenTests : World
 		Assert.Equal ("menu", Level ());
 	}
 
+	// Seed 3 leaves passenger_4_in unmirrored and mirrors passenger_6_in.
 	[Fact]
-	public void TheMenuWalkersCrossTheirWay ()
+	public void TheMenuWalkersCrossTheirWayAtTheirSpeed ()
 	{
+		UnityEngine.Random.InitState (3);
 		Run ("wait 1.6");
 		foreach (string name in new[] { "passenger_4_in", "passenger_6_in" }) {
 			Transform walker = GameObject.Find (name).transform;
 			float x = walker.position.x;
 			Run ("wait 1");
-			Assert.True ((walker.position.x - x) * walker.localScale.x > 0.2f);
+			Assert.Equal (name == "passenger_4_in" ? 1.5f : -1.5f, walker.localScale.x);
+			Assert.Equal (walker.GetComponent<PassengersInMenu> ().speed * walker.localScale.x / 1.5f, walker.position.x - x, 3);
 			Assert.Equal (name == "passenger_4_in" ? 1.983f : 2.028f, walker.position.y);
 		}
 	}

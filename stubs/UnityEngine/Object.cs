@@ -39,6 +39,7 @@ namespace UnityEngine
 			GameObject copy = Host.Clone (((GameObject)original), null);
 			copy.name = original.name + "(Clone)";
 			copy.transform.position = position;
+			copy.transform.localRotation = rotation;
 			Host.AwakeTree (copy);
 			return copy;
 		}
@@ -178,6 +179,7 @@ namespace UnityEngine
 		Transform parentTransform;
 		internal readonly List<Transform> children = new List<Transform> ();
 		public Vector3 localScale = Vector3.one;
+		public Quaternion localRotation;
 
 		public Vector3 localPosition { get { return local; } set { local = value; } }
 
@@ -202,7 +204,10 @@ namespace UnityEngine
 
 		public Transform FindChild (string name) { return children.FirstOrDefault (c => c.name == name); }
 
-		public void Translate (Vector3 translation) { position += translation; }
+		internal Quaternion rotation { get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; } }
+
+		// Along the object's own axes, as the engine's Translate does by default.
+		public void Translate (Vector3 translation) { position += rotation * translation; }
 
 		internal IEnumerable<Transform> Tree () { return new[] { this }.Concat (children.ToList ().SelectMany (c => c.Tree ())); }
 	}

@@ -52,9 +52,20 @@ namespace UnityEngine
 		}
 	}
 
+	// A rotation about z alone, in degrees.
 	public struct Quaternion
 	{
-		public static Quaternion Euler (Vector3 euler) { return new Quaternion (); }
+		internal float z;
+
+		public static Quaternion Euler (Vector3 euler) { return new Quaternion { z = euler.z }; }
+
+		public static Quaternion operator * (Quaternion a, Quaternion b) { return new Quaternion { z = a.z + b.z }; }
+
+		public static Vector3 operator * (Quaternion q, Vector3 v)
+		{
+			double r = q.z * Math.PI / 180, cos = Math.Round (Math.Cos (r), 6), sin = Math.Round (Math.Sin (r), 6);
+			return new Vector3 ((float)(v.x * cos - v.y * sin), (float)(v.x * sin + v.y * cos), v.z);
+		}
 	}
 
 	public struct Rect
