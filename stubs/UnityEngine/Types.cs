@@ -63,7 +63,7 @@ namespace UnityEngine
 
 		public static Vector3 operator * (Quaternion q, Vector3 v)
 		{
-			double r = q.z * Math.PI / 180, cos = Math.Round (Math.Cos (r), 6), sin = Math.Round (Math.Sin (r), 6);
+			double r = q.z * Math.PI / 180, cos = Math.Cos (r), sin = Math.Sin (r);
 			return new Vector3 ((float)(v.x * cos - v.y * sin), (float)(v.x * sin + v.y * cos), v.z);
 		}
 	}
