@@ -8,7 +8,7 @@ using UnityEngine;
 
 public static class Program
 {
-	const string usage = "commands: wait S | key K S | tap NAME | hold NAME S | drag NAME DX | show | quit";
+	const string usage = "commands: wait S | key K S | tap NAME | hold NAME S | drag NAME DX | show [NAME] | quit";
 
 	public static void Main ()
 	{
@@ -44,7 +44,9 @@ public static class Program
 		Vector2? point = null;
 		if (words [0] == "quit")
 			return false;
-		if (words [0] == "show")
+		if (words [0] == "show" && words.Length > 1)
+			Show (string.Join (" ", words.Skip (1)));
+		else if (words [0] == "show")
 			Show ();
 		else if (words [0] == "wait" && words.Length == 2 && last)
 			Wait (number);
@@ -116,5 +118,15 @@ public static class Program
 				Console.WriteLine ("  " + g.name + ": " + text.Replace ("\n", " "));
 		}
 		Console.WriteLine ("prefs: " + string.Join (", ", PlayerPrefs.values.OrderBy (v => v.Key).Select (v => v.Key + "=" + v.Value)));
+	}
+
+	// An active object's position in the world, to follow what moves.
+	static void Show (string name)
+	{
+		GameObject g = GameObject.Find (name);
+		if (g == null)
+			Console.WriteLine ("no active object named " + name);
+		else
+			Console.WriteLine (string.Format (CultureInfo.InvariantCulture, "{0} at ({1:0.###}, {2:0.###})", name, g.transform.position.x, g.transform.position.y));
 	}
 }
