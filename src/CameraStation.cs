@@ -82,7 +82,9 @@ public class CameraStation : MonoBehaviour {
 		float duration = 2.0f;
 		float elapsed = 0.0f;
 		float magnitude = 0.5f;
-		Vector3 originalCamPos = Camera.main.transform.position;
+		// Each frame's offset is taken off before the next is put on, so the camera keeps moving
+		// with the train and its own pan while it shakes.
+		Vector3 shakeOffset = new Vector3(0, 0, 0);
 
 		while (elapsed < duration)
 		{
@@ -97,14 +99,14 @@ public class CameraStation : MonoBehaviour {
 			x *= magnitude * damper;
 			y *= magnitude * damper;
 			
-			Camera.main.transform.position = new Vector3(originalCamPos.x+x, originalCamPos.y+y, originalCamPos.z);
+			Camera.main.transform.position += new Vector3(x, y, 0) - shakeOffset;
+			shakeOffset = new Vector3(x, y, 0);
 			
 			yield return null;
 		}
 
-		// Restores the position captured at the start, which undoes any other camera movement made
-		// during the shake.
-		Camera.main.transform.position = originalCamPos;
+		// Takes off the last offset; other camera movement made during the shake stays.
+		Camera.main.transform.position -= shakeOffset;
 	}
 
 	public float xDifference;

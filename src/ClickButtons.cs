@@ -95,9 +95,9 @@ public class ClickButtons : MonoBehaviour {
 	    isClicked = false;
 	    if (this.name != "SoundSwitch" && this.name != "pausemenu_soundSwitch") {	    		
 		    if (this.GetComponent<SpriteRenderer>() != null) {
-				// While signed out these two keep the touched sprite after release; Authenticate
+				// While signed out these three keep the touched sprite after release; Authenticate
 				// restores them on success.
-				if (this.gameObject.name=="Leaderboards"||this.gameObject.name=="Achievements"){
+				if (this.gameObject.name=="Leaderboards"||this.gameObject.name=="Achievements"||this.gameObject.name=="SignInOut"){
 					if (PlayerPrefs.GetInt("Authenticated")==1)
 		    			setStartingSprite();
 				}
@@ -222,6 +222,10 @@ public class ClickButtons : MonoBehaviour {
 				// Authenticate clears again on success.
 				PlayerPrefs.SetInt("DontUseGameServices",1);
 				this.GetComponent<SpriteRenderer>().sprite=touchedSprite;
+				if (GameObject.Find("Achievements")!=null)
+					GameObject.Find("Achievements").SendMessage("setTouchedSprite");
+				if (GameObject.Find("Leaderboards")!=null)
+					GameObject.Find("Leaderboards").SendMessage("setTouchedSprite");
 			}
 			else {
 				Authenticate();
@@ -274,5 +278,15 @@ public class ClickButtons : MonoBehaviour {
 	
 	private void setStartingSprite() {
 		this.GetComponent<SpriteRenderer>().sprite=startingSprite;
+	}
+	
+	private void setTouchedSprite() {
+		this.GetComponent<SpriteRenderer>().sprite=touchedSprite;
+	}
+	
+	// The pause menu's interstitial goes with its button.
+	void OnDestroy() {
+		if (interstitial != null)
+			interstitial.Destroy();
 	}
 }

@@ -33,6 +33,7 @@ public class GUITextAlign : MonoBehaviour {
 			
 			textSize = Screen.width*60/720;
 			
+			myGUIText.fontSize = textSize;
 			myGUIText.pixelOffset = new Vector2(Screen.width/2, 0);
 			
 		}

@@ -429,14 +429,16 @@ public class MetroCollider : MonoBehaviour
              FindNearestFakeMetroSpawn();
              Instantiate(fakeMetro, nearestFakeMetroSpawn.transform.position, Quaternion.Euler(new Vector3(0, 0, 0)));        
         }
-        // Both flags are reset and every InvokeRepeating on this component is cancelled, including
-        // InTunnelCheck if a tunnel coroutine is also running.
+        // The flag is reset and only this coroutine's check is cancelled, so a tunnel coroutine's
+        // InTunnelCheck goes on.
         inStationInterrupted = false;
-        CancelInvoke();       
+        CancelInvoke("InStationCheck");       
     }
 
     IEnumerator SpawnFakeMetroInTunnel()
     {
+        // Each coroutine keeps its own decoy, so overlapping ones destroy each their own.
+        GameObject metroFakeInTunnel = null;
         InvokeRepeating("InTunnelCheck", 0, 0.5f);
         // Integer range gives 2 to 5 seconds.
         yield return new WaitForSeconds(Random.Range(2, 6));
@@ -448,9 +450,8 @@ public class MetroCollider : MonoBehaviour
             metroFakeInTunnel = Instantiate(fakeMetroTunnel, transform.position + new Vector3(-6.3f, 120, 0), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
         }
         inTunnelInterrupted = false;
-        CancelInvoke();
-        // The tunnel decoy is destroyed 7 seconds after spawning; if none was spawned, the field
-        // still holds the previous one or null.
+        CancelInvoke("InTunnelCheck");
+        // The tunnel decoy is destroyed 7 seconds after spawning; if none was spawned, nothing is.
         yield return new WaitForSeconds(7);
         Destroy(metroFakeInTunnel);
     }

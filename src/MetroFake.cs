@@ -46,7 +46,7 @@ public class MetroFake : MonoBehaviour
             if (readyToSpawn)
             {
                 // readyToSpawn is cleared so only one Spawn coroutine runs at a time; Spawn sets
-                // it again after each batch.
+                // it again once all its batches are done.
                 StartCoroutine(Spawn());
                 readyToSpawn = false;
             }
@@ -118,7 +118,7 @@ public class MetroFake : MonoBehaviour
             }
             yield return new WaitForSeconds(Random.Range(0.1f, 0.3f));
             spawnOutPassengers--;
-            readyToSpawn = true;
         }
+        readyToSpawn = true;
     }
 }

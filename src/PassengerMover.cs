@@ -94,9 +94,9 @@ public class PassengerMover : MonoBehaviour {
 	}
 
 	void Update () {
-		// Lower y sorts in front; the factor of 10000 keeps positions that differ only in small
-		// fractions in separate orders.
-		GetComponent<Renderer>().sortingOrder = -Mathf.CeilToInt(transform.position.y*10000);
+		// Lower y sorts in front; the factor of 10 keeps tenths of a unit apart and the order within
+		// its 16-bit range up to y 3276.
+		GetComponent<Renderer>().sortingOrder = -Mathf.CeilToInt(transform.position.y*10);
 		// Boarding starts only while the train is in the station, stopped and with doors open;
 		// once at the door the next branch takes over regardless of train state.
 		if ((mcScript.inStation == true) && (controller.v == 0) && controller.doorOpened == true && gameObject.tag == "passenger_in" && closeToDoor == false && goToStation == false) {

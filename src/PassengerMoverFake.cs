@@ -42,7 +42,7 @@ public class PassengerMoverFake : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		GetComponent<Renderer>().sortingOrder = -Mathf.CeilToInt(transform.position.y*10000);
+		GetComponent<Renderer>().sortingOrder = -Mathf.CeilToInt(transform.position.y*10);
 		if(fakeMetroSpawned == true) {
 			if ((metroFakeScript.DoorIsOpen == true) && gameObject.tag == "passenger_in" && closeToDoor == false ) {
 				GoToDoor();

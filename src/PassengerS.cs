@@ -26,7 +26,7 @@ public class PassengerS : MonoBehaviour {
 		vagons = GameObject.Find("Vagons");
 		guimoney = GameObject.Find("GUIMoney");
 		// Sorting is set once, because the jumper does not move.
-		GetComponent<Renderer>().sortingOrder = Mathf.CeilToInt(-transform.position.y*100);
+		GetComponent<Renderer>().sortingOrder = Mathf.CeilToInt(-transform.position.y*10);
 	}
 
 	void Update () {
@@ -55,14 +55,15 @@ public class PassengerS : MonoBehaviour {
 			tapOnJumperShown = true;
 		}
 
-		// The old* fields are edge detectors, so each effect fires once. Death is checked first,
-		// so on the frame both flags flip, the jump branch runs on the next frame.
+		// The old* fields are edge detectors, so each effect fires once. Death is checked first
+		// and takes the jump with it, so a jumper hit in one frame stays a corpse.
 		if (dead != oldDead) {
 			GetComponent<SpriteRenderer>().sprite = corpse;
 			GetComponent<Animator>().SetTrigger("dead");
 			guimoney.SendMessage("DeadPassenger");
 			GameObject.Find("AchievementCounter").SendMessage("DalsiMrtvej", "sebevrah");
 			oldDead = dead;
+			oldJumped = jumped;
 			GameObject.Find("Metro").SendMessage("AbilityToAccelerate");
 		}
 		else if (jumped != oldJumped) {

@@ -13,6 +13,13 @@ public class UpgradeTrain : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		currentCity = PlayerPrefs.GetString("currentCity");
+		// Before any city is saved the game is in Prague, as the sign shows: saved here for the
+		// prices, the ticket and the play button.
+		if (currentCity == string.Empty)
+		{
+			currentCity = "Prague";
+			PlayerPrefs.SetString("currentCity", currentCity);
+		}
 		
 		if(gameObject.transform.parent.name == "Upgrade Max Speed" && PlayerPrefs.GetInt("UMaxSpeed") == 1)
 		{

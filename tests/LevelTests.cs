@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -111,7 +112,9 @@ public class LevelTests : World
 		StopAt (1);
 		int money = Money;
 		Run ("key D 0.1", "wait 4.5");
-		Assert.InRange (GameObject.FindGameObjectsWithTag ("passenger_out").Length, 12, 27);
+		GameObject[] leaving = GameObject.FindGameObjectsWithTag ("passenger_out").OrderBy (p => p.transform.position.y).ToArray ();
+		Assert.InRange (leaving.Length, 12, 27);
+		Assert.True (leaving.First ().GetComponent<Renderer> ().sortingOrder > leaving.Last ().GetComponent<Renderer> ().sortingOrder);
 		Run ("wait 4");
 		int people = GameObject.Find ("GUIMoney").GetComponent<MoneyScript> ().nopeople;
 		Assert.True (people > 0);
@@ -269,7 +272,17 @@ public class LevelTests : World
 		StopAt (3);
 		Run ("wait 12");
 		Assert.Equal (StationY (3), GameObject.Find ("MetroFakePraha(Clone)").transform.position.y);
-		Assert.NotNull (GameObject.Find ("FakeMetro"));
+		// Its animation opens its door: it lets out 3 passengers a batch, one batch fewer than its count.
+		MetroFake decoy = GameObject.Find ("FakeMetro").GetComponent<MetroFake> ();
+		int batches = decoy.spawnOutPassengers - 1;
+		decoy.DoorIsOpen = true;
+		HashSet<GameObject> passengers = new HashSet<GameObject> ();
+		float end = Time.timeSinceLevelLoad + 8;
+		Drive (KeyCode.None, () => {
+			passengers.UnionWith (GameObject.FindGameObjectsWithTag ("passenger_out").Where (p => p.GetComponent<PassengerMoverFake> () != null));
+			return Time.timeSinceLevelLoad < end;
+		});
+		Assert.Equal (3 * batches, passengers.Count);
 		Drive (KeyCode.W, () => Text ("GUIStation") != "Florenc");
 		Run ("wait 0.1");
 		Assert.Null (GameObject.Find ("FakeMetro"));

@@ -129,12 +129,14 @@ public class ScreenTests : World
 	[Fact]
 	public void APurchaseHidesTheAdsAndARefundBringsThemBack ()
 	{
-		Run ("wait 1.6", "tap More", "wait 0.1");
+		// The second visit's button alone takes the purchase.
+		Run ("wait 1.6", "tap More", "wait 0.1", "tap more_MainMenu", "wait 0.1", "tap More", "wait 0.1");
+		Printed ();
 		StoreEvents.OnMarketPurchase (MyAssets.NO_ADS_LTVG, "payload", new Dictionary<string, string> ());
 		Run ("wait 0.1");
 		Assert.Equal (1, PlayerPrefs.GetInt ("AdsHidden"));
 		Assert.Null (GameObject.Find ("more_HideAds"));
-		Assert.Contains ("Ads: banner hidden", Printed ());
+		Assert.Single (Printed ().Split ('\n'), l => l.Contains ("Ads: banner hidden"));
 		Prefs ("RozehranaHra", 1);
 		Run ("tap more_MainMenu", "wait 0.5", "tap Continue", "wait 0.5");
 		Assert.Equal ("PreGame", Level ());
@@ -197,6 +199,7 @@ public class ScreenTests : World
 
 	[Theory]
 	[InlineData ("Prague", "50", "100", "300")]
+	[InlineData ("", "50", "100", "300")]
 	[InlineData ("Paris", "100", "200", "600")]
 	[InlineData ("London", "150", "300", "900")]
 	[InlineData ("New York", "200", "400", "1200")]
@@ -210,6 +213,7 @@ public class ScreenTests : World
 
 	[Theory]
 	[InlineData ("Prague", "Paris", "PlaneTicket", 1)]
+	[InlineData ("", "Paris", "PlaneTicket", 1)]
 	[InlineData ("Paris", "London", "PlaneTicket", 1)]
 	[InlineData ("London", "New York", "PlaneTicket", 1)]
 	[InlineData ("New York", "Moscow", "PlaneTicket", 1)]
@@ -237,15 +241,17 @@ public class ScreenTests : World
 		Assert.Equal (1, PlayerPrefs.GetInt ("notCampaign"));
 	}
 
-	[Fact]
-	public void PlayInTheShopPlaysTheCurrentCityTheWayItIsDue ()
+	[Theory]
+	[InlineData ("Moscow", "Moscow")]
+	[InlineData ("", "Prague")]
+	public void PlayInTheShopPlaysTheCurrentCityTheWayItIsDue (string saved, string city)
 	{
-		Prefs ("RozehranaHra", 1, "currentCity", "Moscow", "reversedWay", 1);
+		Prefs ("RozehranaHra", 1, "currentCity", saved, "reversedWay", 1);
 		Run ("wait 1.6", "tap Continue", "wait 0.1", "tap Play_pregame");
 		Assert.Contains ("Ads: banner hidden", Printed ());
 		Run ("wait 0.5");
-		Assert.Equal ("Moscow_reversed", Level ());
-		Assert.Equal ("Moscow", PlayerPrefs.GetString ("playedCity"));
+		Assert.Equal (city + "_reversed", Level ());
+		Assert.Equal (city, PlayerPrefs.GetString ("playedCity"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("notCampaign"));
 	}
 

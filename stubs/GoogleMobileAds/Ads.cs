@@ -43,5 +43,7 @@ namespace GoogleMobileAds.Api
 		public bool IsLoaded () { return loaded; }
 
 		public void Show () { loaded = false; Debug.Log ("Ads: interstitial shown"); }
+
+		public void Destroy () { loaded = false; Debug.Log ("Ads: interstitial destroyed"); }
 	}
 }

@@ -27,7 +27,10 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public string sortingLayerName = "Default";
-		public int sortingOrder;
+		int order;
+
+		// Kept in 16 bits, as in the engine: a larger order is clamped.
+		public int sortingOrder { get { return order; } set { order = Math.Clamp (value, short.MinValue, short.MaxValue); } }
 		public Material material = new Material ();
 	}
 

@@ -156,6 +156,8 @@ namespace UnityEngine
 
 		public void CancelInvoke () { Host.invokes.RemoveAll (i => i.owner == (object)this); }
 
+		public void CancelInvoke (string method) { Host.invokes.RemoveAll (i => i.owner == (object)this && i.method == method); }
+
 		public static void print (object message) { Debug.Log (message); }
 	}
 

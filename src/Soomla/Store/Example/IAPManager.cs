@@ -21,6 +21,12 @@ public class IAPManager : MonoBehaviour {
         SoomlaStore.Initialize(new MyAssets());
             SoomlaStore.StartIabServiceInBg();
     }
+
+    // The purchase handler goes with this object, so a later purchase does not reach a destroyed
+    // button; the refund handler needs no button and stays, so a refund reaches any screen.
+    void OnDestroy () {
+            StoreEvents.OnMarketPurchase -= onMarketPurchase;
+    }
 	
     void OnMouseUp () {
             if(name == "more_HideAds")
