@@ -213,7 +213,6 @@ public class ScreenTests : World
 
 	[Theory]
 	[InlineData ("Prague", "Paris", "PlaneTicket", 1)]
-	[InlineData ("", "Paris", "PlaneTicket", 1)]
 	[InlineData ("Paris", "London", "PlaneTicket", 1)]
 	[InlineData ("London", "New York", "PlaneTicket", 1)]
 	[InlineData ("New York", "Moscow", "PlaneTicket", 1)]

@@ -21,15 +21,13 @@ namespace GoogleMobileAds.Api
 
 	public class BannerView
 	{
-		public bool shown;
-
 		public BannerView (string adUnitId, AdSize size, AdPosition position) { }
 
 		public void LoadAd (AdRequest request) { Debug.Log ("Ads: banner loaded"); }
 
-		public void Show () { shown = true; Debug.Log ("Ads: banner shown"); }
+		public void Show () { Debug.Log ("Ads: banner shown"); }
 
-		public void Hide () { shown = false; Debug.Log ("Ads: banner hidden"); }
+		public void Hide () { Debug.Log ("Ads: banner hidden"); }
 	}
 
 	public class InterstitialAd
