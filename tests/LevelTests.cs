@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 13-25: a city's level, run from the start with typed input. The seeds given to Level reach the
-// rare events; each is named where it is needed.
+// A city's level, run from the start with typed input. The seeds given to Level reach the rare events;
+// each is named where it is needed.
 public class LevelTests : World
 {
 	static string Subinfo { get { return Text ("Subinfo_text"); } }

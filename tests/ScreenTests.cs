@@ -5,7 +5,7 @@ using Soomla.Store.Example;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-12 and 26: the screens, run from the start with typed input.
+// The screens, run from the start with typed input.
 public class ScreenTests : World
 {
 	static bool Triggered (string name, string trigger) { return GameObject.Find (name).GetComponent<Animator> ().GetBool (trigger); }
