@@ -6,8 +6,8 @@ using System.Collections;
 public class CameraMenu : MonoBehaviour 
 {
 	float aspectRatio;
-	public bool cameraIsDown = false;//zajišťuje, aby se objevily všechna tlaèítka, tedy aby doöla na pøíkaz ke spuštìní animace všech tlaèítek
-	public bool cameraIsDownCalled = false;//true pokud už pøíkaz bìžel
+	public bool cameraIsDown = false;//zajišťuje, aby se objevily všechna tlačítka, tedy aby došla na příkaz ke spuštění animace všech tlačítek
+	public bool cameraIsDownCalled = false;//true pokud už příkaz běžel
 	/// <summary>
 	/// Play Games must be set up and activated before the Social.localUser calls in CameraIsDown.
 	/// </summary>
