@@ -39,7 +39,7 @@ public class MetroFake : MonoBehaviour
         // because this component sits on a child.
         if(Vector3.Distance(GameObject.Find("Metro").transform.position, transform.position) > 500)
         {
-            Destroy(transform.gameObject.transform.parent.gameObject);
+            Destroy(transform.parent.gameObject);
         }
         if (DoorIsOpen)
         {
@@ -55,7 +55,7 @@ public class MetroFake : MonoBehaviour
         {
             if (readyToDestroy)
             {
-                Destroy(transform.gameObject.transform.parent.gameObject);
+                Destroy(transform.parent.gameObject);
             }
             else
             {

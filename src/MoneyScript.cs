@@ -41,7 +41,7 @@ public class MoneyScript : MonoBehaviour
         }
         else
         {
-            GetComponent<TextMesh>().text = money.ToString(); ;
+            GetComponent<TextMesh>().text = money.ToString();
         }
     }
 

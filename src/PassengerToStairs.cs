@@ -43,7 +43,7 @@ public class PassengerToStairs : MonoBehaviour {
 		{
 			// Climbs up for the "schody_1_b" flight and down for any other, at half the walking
 			// speed.
-			if((stairsCheckpoints[1] as GameObject).name == "schody_1_b")
+			if(stairsCheckpoints[1].name == "schody_1_b")
 			{
 				transform.Translate(Vector3.up * Time.deltaTime * speed/2);
 			}
