@@ -10,11 +10,7 @@ public class GUISpeed : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Looks up Metro every frame rather than caching it.
-		GameObject metro;
-		Controller controller;
-		metro = GameObject.Find("Metro");
-		controller = metro.GetComponent<Controller>();
-		rV = controller.v;
+		rV = GameObject.Find("Metro").GetComponent<Controller>().v;
 		GetComponent<GUIText>().text = rV.ToString();
 	}
 }

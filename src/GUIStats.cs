@@ -89,10 +89,7 @@ public class GUIStats : MonoBehaviour {
 		
 		currentCity = PlayerPrefs.GetString("playedCity");
 		
-		GameObject moneyControl;
-		MoneyScript moneyScript;
-		moneyControl = GameObject.Find("GUIMoney");
-		moneyScript = moneyControl.GetComponent<MoneyScript>();
+		MoneyScript moneyScript = GameObject.Find("GUIMoney").GetComponent<MoneyScript>();
 		
 		nopeople = moneyScript.nopeople;
 		time = moneyScript.time;
@@ -118,10 +115,9 @@ public class GUIStats : MonoBehaviour {
 		GameObject.Find("total").GetComponent<GUIText>().text = finalpoints+"~";
 		
 		// Leaderboards
-		float temp = finalpoints;
 		// Leaderboard value is points per 1000 seconds of level time, so faster runs rank higher;
 		// 90 points in 60 s gives 1500.
-		float points = temp*1000/Time.timeSinceLevelLoad;
+		float points = finalpoints*1000f/Time.timeSinceLevelLoad;
 		int reportScore = Mathf.FloorToInt(points);
 		
 		// Cities with no matching entry report no score.

@@ -32,8 +32,6 @@ public class MetroCollider : MonoBehaviour
 
     GameObject GUILine;
 
-    GameObject metroFakeInTunnel;
-
     bool schodyVeStanici = false;
     public bool konecnaStanice = false;
 
