@@ -8,7 +8,7 @@ public class BombTerrorist : MonoBehaviour
 		metroCollider = GameObject.Find ("MetroCollider");
 		mcScript = metroCollider.GetComponent<MetroCollider> ();
 		metro = GameObject.Find ("Metro");
-		c = metro.GetComponent<Controller> ();
+		controller = metro.GetComponent<Controller> ();
 		explosions = GameObject.FindGameObjectsWithTag ("Explosion");
 		GUIBombTime = GameObject.Find ("GUIBombTime").GetComponent<GUIText> ();
 		GUIMoney = GameObject.Find ("GUIMoney");
@@ -45,7 +45,7 @@ public class BombTerrorist : MonoBehaviour
 			GUIBombTime.text = timeLeft.ToString ();
 			timeLeft--;
 			// After the 6-second grace period, any tick with speed under 50 sets the bomb off.
-			if (c.v < 50 && timeToAccelerate <= 0) {
+			if (controller.v < 50 && timeToAccelerate <= 0) {
 				StartCoroutine ("ExplodingProcess");
 				CancelInvoke ();
 			} else {
@@ -82,7 +82,7 @@ public class BombTerrorist : MonoBehaviour
 		GUIMoney;
 	private GameObject[] explosions;
 	MetroCollider mcScript;
-	Controller c;
+	Controller controller;
 	private bool inStationCopy;
 	private GUIText GUIBombTime;
 

@@ -9,7 +9,7 @@ public class StationMissedScript : MonoBehaviour
 	void Start ()
 	{
 		mcScript = GameObject.Find ("MetroCollider").GetComponent<MetroCollider> ();
-		c = GetComponent<Controller> ();
+		controller = GetComponent<Controller> ();
 	}
 
 	void Update ()
@@ -25,7 +25,7 @@ public class StationMissedScript : MonoBehaviour
 			}
 		}
 
-		if (mcScript.inStation && c.v == 0) {
+		if (mcScript.inStation && controller.v == 0) {
 			stoppedInStation = true;
 		}
 
@@ -34,6 +34,6 @@ public class StationMissedScript : MonoBehaviour
 
 	public bool stoppedInStation;
 	MetroCollider mcScript;
-	Controller c;
+	Controller controller;
 	private bool inStationCopy;
 }
