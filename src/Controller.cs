@@ -184,7 +184,7 @@ public class Controller : MonoBehaviour
 							// reaches 1.1 at -30.
 							audioSource.pitch = Mathf.Lerp(0.8f, 1.3f, v / maxSpeed);
 						} else if (v < 0) {
-							audioSource.pitch = Mathf.Lerp(0.8f, 1.1f, -v / 30);
+							audioSource.pitch = Mathf.Lerp(0.8f, 1.1f, v / minSpeed);
 						}
 					} else if (audioSource.volume > 0.2f) {
 						audioSource.volume -= Time.deltaTime / volumeDelitel;
