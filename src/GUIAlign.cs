@@ -8,7 +8,7 @@ public class GUIAlign : MonoBehaviour {
 	float finalHeight;
 	
 	void Awake () {
-		myGUITexture = gameObject.GetComponent("GUITexture") as GUITexture;
+		myGUITexture = gameObject.GetComponent<GUITexture>();
 	}
 	
 	// Use this for initialization

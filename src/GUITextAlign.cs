@@ -7,7 +7,7 @@ public class GUITextAlign : MonoBehaviour {
 	float y;
 	
 	void Awake () {
-		myGUIText = gameObject.GetComponent("GUIText") as GUIText;
+		myGUIText = gameObject.GetComponent<GUIText>();
 	}
 	
 	// Use this for initialization

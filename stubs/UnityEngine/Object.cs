@@ -89,8 +89,6 @@ namespace UnityEngine
 
 		public T GetComponent<T> () { return components.OfType<T> ().FirstOrDefault (); }
 
-		public Component GetComponent (string type) { return components.FirstOrDefault (c => c.GetType ().Name == type); }
-
 		public T AddComponent<T> () where T : Component, new () { return (T)AddComponent (typeof (T)); }
 
 		public Component AddComponent (Type type)
